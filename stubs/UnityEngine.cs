@@ -43,7 +43,8 @@ namespace UnityEngine
 
 		public void SendMessage(string message, bool all, params object[] args)
 		{
-			foreach (Behaviour b in components.OfType<Behaviour>().Where(b => activeSelf && (all || b.enabled)).ToList())
+			if (!activeSelf) return;
+			foreach (Behaviour b in components.OfType<Behaviour>().Where(b => all || b.enabled).ToList())
 			{
 				b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
 			}
@@ -103,9 +104,11 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask = -1)
 		{
 			var hits = new List<RaycastHit>();
-			foreach (GameObject g in GameObject.scene.Where(g => g.activeSelf && g.GetComponent<Collider>() && (layerMask >> g.layer & 1) == 1))
+			foreach (GameObject g in GameObject.scene.Where(g => g.activeSelf && (layerMask >> g.layer & 1) == 1))
 			{
-				Bounds b = g.GetComponent<Collider>().bounds;
+				Collider c = g.GetComponent<Collider>();
+				if (c == null) continue;
+				Bounds b = c.bounds;
 				float distance = (b.center.y - origin.y) * Math.Sign(direction.y) - b.extents.y;
 				if (Math.Abs(origin.x - b.center.x) < b.extents.x && Math.Abs(origin.z - b.center.z) < b.extents.z && distance > 0 && distance <= maxDistance)
 				{
