@@ -6,6 +6,8 @@ public abstract class EnergySource : Photon.MonoBehaviour
 	
 	public virtual int Absorb()
 	{
+		// Hidden at once, so no second click credits it before the RPC returns.
+		this.gameObject.SetActive(false);
 		this.photonView.RPC("PunAbsorb", PhotonTargets.AllViaServer);
 		return this.objectEnergy;
 	}
