@@ -53,7 +53,7 @@ public class PlayerController : Photon.MonoBehaviour
 			{
 				RaycastHit hit;
 				Ray ray = this.playerCamera.ScreenPointToRay(Input.mousePosition);
-				if (Physics.Raycast(ray, out hit, 1000.0f, (int)this.floorLayer))
+				if (Physics.Raycast(ray, out hit, 1000.0f, this.floorLayer))
 				{
 					this.HandleMouseHit(hit, Input.GetMouseButtonDown(1));
 				}
