@@ -102,8 +102,7 @@ public class PlayerController : Photon.MonoBehaviour
 			if (!absorb)
 			{
 				Collider floorCollider = floorHit.transform.GetComponent<Collider>();
-				// Top of the tile: bounds center 0.5 plus extent 0.5 gives 1.0, and the view must
-				// be at or above it.
+				// Top of the tile: the view must be at or above it.
 				float floorTop = floorCollider.bounds.center.y;
 				floorTop += floorCollider.bounds.extents.y;
 
@@ -228,8 +227,7 @@ public class PlayerController : Photon.MonoBehaviour
 
 	private void ConstructObject(Constructable constructable, Transform target)
 	{
-		// Cost is checked before spawning and deducted only after, so 3 energy with cost 2 leaves
-		// 1.
+		// Cost is checked before spawning and deducted only after.
 		if (this.storedEnergy < constructable.objectEnergy)
 		{
 			Debug.Log("Couldn't spawn " + constructable.GetType() + " at cost " + constructable.objectEnergy + " with " + this.storedEnergy + " energy");

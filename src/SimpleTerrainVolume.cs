@@ -17,8 +17,6 @@ public class SimpleTerrainVolume : MonoBehaviour
 		// Work out how to convert from Voxel coordinates (e.g. x,y,z with in the range 0-63)
 		// to Volume coordinates (e.g. x,y,z in the range -1.0 to +1.0).
 		float voxelsPerUnit = width / 2.0f;
-		// With width 64, voxelsPerUnit is 32 and unitsPerVoxel is 1/32 = 0.03125, so 64 voxels
-		// span 2.0 units.
 		float unitsPerVoxel = 1.0f / voxelsPerUnit;
 
 		MaterialSet materials = new MaterialSet();
