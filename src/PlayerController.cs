@@ -103,8 +103,7 @@ public class PlayerController : Photon.MonoBehaviour
 			{
 				Collider floorCollider = floorHit.transform.GetComponent<Collider>();
 				// Top of the tile: the view must be at or above it.
-				float floorTop = floorCollider.bounds.center.y;
-				floorTop += floorCollider.bounds.extents.y;
+				float floorTop = floorCollider.bounds.center.y + floorCollider.bounds.extents.y;
 
 				if (pointOfView.position.y >= floorTop)
 				{
@@ -130,8 +129,7 @@ public class PlayerController : Photon.MonoBehaviour
 			else
 			{
 				Collider collider = highestHit.transform.GetComponent<Collider>();
-				float height = collider.bounds.center.y;
-				height += collider.bounds.extents.y;
+				float height = collider.bounds.center.y + collider.bounds.extents.y;
 
 				Debug.Log(pointOfView.position.y + " : " + height);
 
