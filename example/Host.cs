@@ -1,4 +1,4 @@
-// The start: plays the engine's part, builds the scene in code, then runs a frame per input line.
+// The host: plays the engine's part, builds the scene in code, then runs a frame per input line.
 using System;
 using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;

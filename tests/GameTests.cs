@@ -5,12 +5,12 @@ using Cubiquity;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
 	PlayerController player;
 	Sentinel sentinel;
 
-	public JobTests()
+	public GameTests()
 	{
 		Host.Build();
 		player = Host.player;
